@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using GalroNix.FenriLor.ScreenApps;
+using Tray;
 
 namespace Launcher
 {
@@ -14,8 +15,9 @@ namespace Launcher
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            // Runs the dialog variant as the main form. Closing it ends the message loop.
-            Application.Run(new ScreenBrightnessForm());
+            // With arguments the tray variant runs, without them the dialog variant, as the main
+            // form. Closing it ends the message loop.
+            Application.Run(args.Length > 0 ? (Form)new TrayBrightnessForm(args) : new ScreenBrightnessForm());
         }
     }
 }

@@ -38,6 +38,9 @@ namespace Tray
             if (disposing && components != null)
             {
                 components.Dispose();
+                // Mono's NotifyIcon doesn't join the container it is given, so it is disposed
+                // here; left to its finalizer, it takes the program down at exit.
+                notifyIcon1.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -150,7 +153,8 @@ namespace Tray
             // 
             // trackBar1
             // 
-            this.trackBar1.BackColor = System.Drawing.Color.Transparent;
+            // Mono refuses a transparent TrackBar background; the form's colour shows the same.
+            this.trackBar1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
             this.trackBar1.LargeChange = 1;
             this.trackBar1.Location = new System.Drawing.Point(27, 49);
             this.trackBar1.Maximum = 256;
@@ -359,8 +363,10 @@ namespace Tray
         {
             BrightnessService.SetBrightness(this._levels[this.brightnessTrackBar.Value]);
             this.manageSun(this._levels[this.brightnessTrackBar.Value]);
-            // Brightness changes restart the hide countdown. Gamma changes do not.
+            // Brightness changes restart the hide countdown, also once the timer has stopped after
+            // hiding. Gamma changes do not.
             this.hideTicks = 0;
+            this.timer1.Start();
         }
 
         /// <summary>
