@@ -36,10 +36,10 @@ public class TrayTests
         Assert.False(form.Visible);
         Assert.True(Ui.Get<NotifyIcon>(form, "notifyIcon1").Visible);
 
-        Cursor.Position = new Point(1800, 1000);
+        Cursor.Position = new Point(1910, 1070);
         ClickIcon(form, MouseButtons.Left);
         Assert.True(form.Visible);
-        Assert.Equal(new Point(1680, 940), form.Location);
+        Assert.Equal(new Point(1910, 1070), new Point(form.Right, form.Bottom));
 
         ClickIcon(form, MouseButtons.Right);
         var menu = Ui.Get<ContextMenuStrip>(form, "contextMenuStrip1");

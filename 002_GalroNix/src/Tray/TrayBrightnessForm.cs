@@ -414,10 +414,10 @@ namespace Tray
                 point = new Point(point.X, Control.MousePosition.Y);
                 Rectangle bounds = Screen.GetBounds(point);
                 // The window opens from the cursor toward the screen centre: to the left on the
-                // right half, and upward on the lower half.
+                // right half, and upward on the lower half, by its whole size so it stays on screen.
                 if (point.X > bounds.Width / 2)
                 {
-                    Left = point.X - 120;
+                    Left = point.X - Width;
                 }
                 else
                 {
@@ -425,7 +425,7 @@ namespace Tray
                 }
                 if (point.Y > bounds.Height / 2)
                 {
-                    Top = point.Y - 60;
+                    Top = point.Y - Height;
                 }
                 else
                 {
