@@ -1,6 +1,7 @@
-/* Stand-in for the Windows gamma-ramp calls (user32 GetDC, gdi32 GetDeviceGammaRamp and
-   SetDeviceGammaRamp), which don't exist here. It keeps the display's 3x256 gamma ramp in
-   memory, starting as the linear identity ramp: entry i of each channel is i*256. */
+/* Stand-in for the Windows gamma-ramp calls (user32 GetDC and ReleaseDC, gdi32
+   GetDeviceGammaRamp and SetDeviceGammaRamp), which don't exist here. It keeps the display's
+   3x256 gamma ramp in memory, starting as the linear identity ramp: entry i of each channel is
+   i*256. */
 #include <string.h>
 
 static unsigned short ramp[3][256];
@@ -26,5 +27,10 @@ int GetDeviceGammaRamp(void *dc, unsigned short *out)
 int SetDeviceGammaRamp(void *dc, const unsigned short *in)
 {
     memcpy(ramp, in, sizeof ramp);
+    return 1;
+}
+
+int ReleaseDC(void *window, void *dc)
+{
     return 1;
 }

@@ -42,6 +42,11 @@ namespace Gamma
         [DllImport("gdi32.dll", EntryPoint = "GetDeviceGammaRamp")]
         public static extern int GetDeviceGammaRamp(IntPtr hDC, ref GammaControl.GammaRamp ramp);
         /// <summary>
+        /// Dll kullanmamız için gerekli metot
+        /// </summary>
+        [DllImport("user32.dll", EntryPoint = "ReleaseDC")]
+        public static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+        /// <summary>
         /// Gamma değerini almamızı sağlayan metot
         /// </summary>
         public static int GetBrightness()
@@ -52,6 +57,7 @@ namespace Gamma
             GR.Blue = new ushort[256];
             IntPtr DC = GammaControl.GetDC(IntPtr.Zero);
             GammaControl.GetDeviceGammaRamp(DC, ref GR);
+            GammaControl.ReleaseDC(IntPtr.Zero, DC);
             // SetBrightness stores i*(value+128) at entry i, so entry 1 minus 128 gives back the
             // value. For example, value 100 stores 228 and this returns 100. A ramp that
             // SetBrightness did not write gives other numbers.
@@ -87,7 +93,9 @@ namespace Gamma
                     gr.Red[i] = (gr.Blue[i] = (gr.Green[i] = (ushort)num2));
                     num = i + 1;
                 }
-                GammaControl.SetDeviceGammaRamp(GammaControl.GetDC(IntPtr.Zero), ref gr);
+                IntPtr DC = GammaControl.GetDC(IntPtr.Zero);
+                GammaControl.SetDeviceGammaRamp(DC, ref gr);
+                GammaControl.ReleaseDC(IntPtr.Zero, DC);
             }
             GammaControl.GetBrightness();
         }
