@@ -344,6 +344,8 @@ namespace Magnifier.Positioning
             _cursorLocation = Cursor.Position;
 
             _rect =  Screen.FromPoint(Cursor.Position).Bounds;
+            // The fit flags follow the cursor's monitor.
+            SetLensSize(_size);
 
 
             string area = CursorMoving();
