@@ -30,7 +30,7 @@ namespace Gamma
         /// Dll kullanmamız için gerekli metot
         /// </summary>
         [DllImport("gdi32.dll", EntryPoint = "SetDeviceGammaRamp")]
-        public static extern bool SetDeviceGammaRamp(IntPtr hDC, ref GammaControl.GammaRamp ramp);
+        public static extern bool SetDeviceGammaRamp(IntPtr hDC, ref GammaRamp ramp);
         /// <summary>
         /// Dll kullanmamız için gerekli metot
         /// </summary>
@@ -40,7 +40,7 @@ namespace Gamma
         /// Dll kullanmamız için gerekli metot
         /// </summary>
         [DllImport("gdi32.dll", EntryPoint = "GetDeviceGammaRamp")]
-        public static extern int GetDeviceGammaRamp(IntPtr hDC, ref GammaControl.GammaRamp ramp);
+        public static extern int GetDeviceGammaRamp(IntPtr hDC, ref GammaRamp ramp);
         /// <summary>
         /// Dll kullanmamız için gerekli metot
         /// </summary>
@@ -51,13 +51,13 @@ namespace Gamma
         /// </summary>
         public static int GetBrightness()
         {
-            GammaControl.GammaRamp GR = new GammaControl.GammaRamp();
+            GammaRamp GR = new GammaRamp();
             GR.Red = new ushort[256];
             GR.Green = new ushort[256];
             GR.Blue = new ushort[256];
-            IntPtr DC = GammaControl.GetDC(IntPtr.Zero);
-            GammaControl.GetDeviceGammaRamp(DC, ref GR);
-            GammaControl.ReleaseDC(IntPtr.Zero, DC);
+            IntPtr DC = GetDC(IntPtr.Zero);
+            GetDeviceGammaRamp(DC, ref GR);
+            ReleaseDC(IntPtr.Zero, DC);
             // SetBrightness stores i*(value+128) at entry i, so entry 1 minus 128 gives back the
             // value. For example, value 100 stores 228 and this returns 100. A ramp that
             // SetBrightness did not write gives other numbers.
@@ -72,32 +72,30 @@ namespace Gamma
             if (value <= 256 && value >= 1)
             {
 
-                GammaControl.GammaRamp gr = new GammaControl.GammaRamp();
+                GammaRamp gr = new GammaRamp();
                 gr.Red = new ushort[256];
                 gr.Green = new ushort[256];
                 gr.Blue = new ushort[256];
-                int num;
                 // Entry 0 is never written, so it stays 0.
-                for (int i = 1; i < 256; i = num)
+                for (int i = 1; i < 256; i++)
                 {
                     // The ramp is linear with slope value+128 and is clamped to 65535. Value 128
                     // gives slope 256, so entry 255 becomes 65280. Value 256 gives slope 384, and
                     // the clamp applies from entry 171 on (171*384 = 65664).
-                    int num2 = i * (value + 128);
-                    if (num2 > 65535)
+                    int entry = i * (value + 128);
+                    if (entry > 65535)
                     {
-                        num2 = 65535;
+                        entry = 65535;
                     }
                     // All three channels get the same curve, so only overall intensity changes,
                     // not tint.
-                    gr.Red[i] = (gr.Blue[i] = (gr.Green[i] = (ushort)num2));
-                    num = i + 1;
+                    gr.Red[i] = gr.Blue[i] = gr.Green[i] = (ushort)entry;
                 }
-                IntPtr DC = GammaControl.GetDC(IntPtr.Zero);
-                GammaControl.SetDeviceGammaRamp(DC, ref gr);
-                GammaControl.ReleaseDC(IntPtr.Zero, DC);
+                IntPtr DC = GetDC(IntPtr.Zero);
+                SetDeviceGammaRamp(DC, ref gr);
+                ReleaseDC(IntPtr.Zero, DC);
             }
-            GammaControl.GetBrightness();
+            GetBrightness();
         }
     }
 }

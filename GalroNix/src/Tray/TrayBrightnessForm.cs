@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using App.Strings;
@@ -185,7 +184,7 @@ namespace Tray
             this.btnReset.UseVisualStyleBackColor = true;
             this.btnReset.Click += new System.EventHandler(this.btnReset_Click);
             // 
-            // MainForm
+            // TrayBrightnessForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -208,7 +207,7 @@ namespace Tray
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = StringTable.GetString34();
             this.TopMost = true;
-            this.Shown += new System.EventHandler(this.MainForm_Shown);
+            this.Shown += new System.EventHandler(this.TrayBrightnessForm_Shown);
             ((System.ComponentModel.ISupportInitialize)(brightnessTrackBar)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(brightnessPictureBox)).EndInit();
             contextMenuStrip1.ResumeLayout(false);
@@ -250,19 +249,19 @@ namespace Tray
         /// <summary>
         /// Lädt verfügbare Werte für Bildschirm-Helligkeit
         /// </summary>
-        private void MainForm_Shown(object sender, EventArgs e)
+        private void TrayBrightnessForm_Shown(object sender, EventArgs e)
         {
             _levels = BrightnessService.GetBrightnessLevels(); //get actual screen brightness steps from current monitor
             // Without brightness levels, the application exits instead of showing the window.
-            if (Enumerable.Count<byte>(_levels) == 0)
+            if (_levels.Length == 0)
             {
                 Application.Exit();
                 return;
             }
 
             // The tick spacing equals the level count, so only the ends are marked.
-            this.brightnessTrackBar.TickFrequency = Enumerable.Count<byte>(_levels);
-            this.brightnessTrackBar.Maximum = Enumerable.Count<byte>(_levels) - 1;
+            this.brightnessTrackBar.TickFrequency = _levels.Length;
+            this.brightnessTrackBar.Maximum = _levels.Length - 1;
             this.brightnessTrackBar.Update();
             this.brightnessTrackBar.Refresh();
 
@@ -271,13 +270,13 @@ namespace Tray
             // after three ticks.
             this.timer1.Enabled = true;
             // Any argument containing '%' is taken as a brightness request.
-            if (Array.FindIndex<string>(this._args, (string arg) => arg.Contains("%")) > -1)
+            if (Array.FindIndex(this._args, arg => arg.Contains("%")) > -1)
             {
-                this.setBrightnessFromInissstAppArg();
+                this.setBrightnessFromAppArg();
             }
             // With no arguments, or with "/tray", the window starts hidden. Other arguments leave
             // it visible until the timer hides it.
-            if (this._args.Length == 0 || Array.IndexOf<string>(this._args, "/tray") > -1)
+            if (this._args.Length == 0 || Array.IndexOf(this._args, "/tray") > -1)
             {
                 this.Hide();
             }
@@ -302,27 +301,24 @@ namespace Tray
         /// <summary>
         /// Setzt Bildschirmintensität von der Anwendung (wenn in Parametern angegeben)
         /// </summary>
-        private void setBrightnessFromInissstAppArg()
+        private void setBrightnessFromAppArg()
         {
-            string arg = this._args[Array.FindIndex<string>(this._args, (string d) => d.Contains("%"))];
+            string arg = this._args[Array.FindIndex(this._args, d => d.Contains("%"))];
             // A lone "%" is ignored.
             if (arg.Length > 1)
             {
-                string value = arg;
-                char[] separator = new char[1];
-                separator[0] = '%';
                 // The text before the first '%' is parsed, so "40%" gives 40. Non-numeric text
                 // throws FormatException, and values above 32767 throw OverflowException.
-                int num = Convert.ToInt16(Enumerable.ElementAt<string>(value.Split(separator), 0));
+                int requested = Convert.ToInt16(arg.Split('%')[0]);
                 // Requests above the last entry of the level list are ignored.
-                if (num >= 0 && num <= this._levels[Enumerable.Count<byte>(this._levels) - 1])
+                if (requested >= 0 && requested <= this._levels[this._levels.Length - 1])
                 {
                     // The first level at or above the request is chosen. For example, levels
                     // {0,25,50,75,100} and "40%" give 50.
                     byte level = 100;
                     foreach (byte step in this._levels)
                     {
-                        if (step >= num)
+                        if (step >= requested)
                         {
                             level = step;
                             break;
@@ -392,7 +388,7 @@ namespace Tray
             if (this.hideTicks > 2)
             {
                 // With "/exit", the form closes instead of hiding.
-                if (Array.IndexOf<string>(this._args, "/exit") > -1)
+                if (Array.IndexOf(this._args, "/exit") > -1)
                 {
                     this.Close();
                     return;
@@ -411,7 +407,6 @@ namespace Tray
             if (e.Button == MouseButtons.Left)
             {
                 Point point = Control.MousePosition;
-                point = new Point(point.X, Control.MousePosition.Y);
                 Rectangle bounds = Screen.GetBounds(point);
                 // The window opens from the cursor toward the screen centre: to the left on the
                 // right half, and upward on the lower half, by its whole size so it stays on screen.
@@ -431,7 +426,7 @@ namespace Tray
                 {
                     Top = point.Y;
                 }
-                base.Show();
+                Show();
                 Activate();
                 return;
             }

@@ -112,7 +112,7 @@ namespace GalroNix.FenriLor.ScreenApps
             this.brightnessTrackBar.Size = new System.Drawing.Size(261, 45);
             this.brightnessTrackBar.TabIndex = 0;
             this.brightnessTrackBar.TickFrequency = 10;
-            this.brightnessTrackBar.ValueChanged += new System.EventHandler(this.broghtnessTrackBar_ValueChanged);
+            this.brightnessTrackBar.ValueChanged += new System.EventHandler(this.brightnessTrackBar_ValueChanged);
             // 
             // pictureSun
             // 
@@ -250,7 +250,7 @@ namespace GalroNix.FenriLor.ScreenApps
             // steps below read _Settings, so they rely on that read having already completed.
             if (this.UiDispatcher != null)
             {
-                this.UiDispatcher.Invoke(new Action(this.GetSaveData));
+                this.UiDispatcher.Invoke(this.GetSaveData);
             }
             else
                 this.GetSaveData();
@@ -320,7 +320,7 @@ namespace GalroNix.FenriLor.ScreenApps
         /// <summary>
         /// Aygıt üzerinden aydınlık değeri artırma veya azaltma metodu
         /// </summary>
-        private void broghtnessTrackBar_ValueChanged(object sender, EventArgs e)
+        private void brightnessTrackBar_ValueChanged(object sender, EventArgs e)
         {
             // The slider value is an index, and the byte stored at that index is what goes to the
             // device.

@@ -30,8 +30,8 @@ namespace GalroNix.FenriLor.ScreenBrightnessApp.Properties
 			{
 				if (object.ReferenceEquals(resourceMan, null))
 				{
-					global::System.Resources.ResourceManager @as = new global::System.Resources.ResourceManager(global::App.Strings.StringTable.GetString0(), typeof(Resources).Assembly);
-					resourceMan = @as;
+					global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(global::App.Strings.StringTable.GetString0(), typeof(Resources).Assembly);
+					resourceMan = temp;
 				}
 				return resourceMan;
 			}
@@ -61,8 +61,8 @@ namespace GalroNix.FenriLor.ScreenBrightnessApp.Properties
         {
             get
             {
-                object @as = ResourceManager.GetObject(global::App.Strings.StringTable.GetString1(), resourceCulture);
-                return ((System.Drawing.Bitmap)(@as));
+                object obj = ResourceManager.GetObject(global::App.Strings.StringTable.GetString1(), resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
         
@@ -73,8 +73,8 @@ namespace GalroNix.FenriLor.ScreenBrightnessApp.Properties
         {
             get
             {
-                object @as = ResourceManager.GetObject(global::App.Strings.StringTable.GetString2(), resourceCulture);
-                return ((System.Drawing.Bitmap)(@as));
+                object obj = ResourceManager.GetObject(global::App.Strings.StringTable.GetString2(), resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
         
@@ -85,8 +85,8 @@ namespace GalroNix.FenriLor.ScreenBrightnessApp.Properties
         {
             get
             {
-                object @as = ResourceManager.GetObject(global::App.Strings.StringTable.GetString3(), resourceCulture);
-                return ((System.Drawing.Bitmap)(@as));
+                object obj = ResourceManager.GetObject(global::App.Strings.StringTable.GetString3(), resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
     }
