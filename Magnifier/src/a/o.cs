@@ -23,7 +23,7 @@ namespace a
         public static string cg([CallerMemberName] string key = null) => key;
         public static string ch([CallerMemberName] string key = null) => key;
 
-        // The markers of MagnifierViewport.CursorMoving: it starts from cr and appends one of
+        // The markers of MagnifierViewport.CursorArea: it starts from cr and appends one of
         // ci/cj (cursor left/right of the lens centre), one of ck/cl (above/below), cm (inside
         // the inflated lens) or co (well outside it on X), and cn (inside its vertical range) or
         // cp (well outside it on Y). No token is found inside a string of the others. HandleMove

@@ -25,7 +25,7 @@ namespace Magnifier.Positioning
         //calculated properties
         private bool _synced;
         private bool _syncedVert;
-        private Point _docRoll;
+        private Point _cursorOffset;
         private Size _size;
 
 
@@ -50,7 +50,7 @@ namespace Magnifier.Positioning
             // These bounds stay on the primary screen until HandleMove sees the cursor move.
             _rect = Screen.PrimaryScreen.Bounds;
 
-            // Must run after Zoom and _rect are set, because RightBoundSize and the fit test read
+            // Must run after Zoom and _rect are set, because MarginSize and the fit test read
             // them.
             SetLensSize(size);
         }
@@ -103,7 +103,7 @@ namespace Magnifier.Positioning
             {
                 // Centre of the captured area plus the SetCursorOffset offset; a 250x250 view
                 // gives (125,125).
-                return new Point((int)Math.Round( ViewSize.Width / 2.0), (int)Math.Round(ViewSize.Height / 2.0)) + (Size)_docRoll;
+                return new Point((int)Math.Round( ViewSize.Width / 2.0), (int)Math.Round(ViewSize.Height / 2.0)) + (Size)_cursorOffset;
             }
         }
 
@@ -188,7 +188,7 @@ namespace Magnifier.Positioning
             get
             {
                 // A 500x500 lens at zoom 2 captures a 250x250 area.
-                return new Size((int)Math.Round((double )(_size.Width / Zoom)), (int)Math.Round((double)(_size.Height / Zoom)));
+                return new Size((int)Math.Round(_size.Width / Zoom), (int)Math.Round(_size.Height / Zoom));
             }
         }
 
@@ -207,8 +207,8 @@ namespace Magnifier.Positioning
             _size = size;
 
             // Synced means the lens plus a margin on both sides does not fit. The setter then
-            // centres that axis, and HandleRightSync leaves it alone.
-            if (_size.Width + RightBoundSize.Width * 2 > UpperBound.X - LowerBound.X)
+            // centres that axis, and HandleEdgeSync leaves it alone.
+            if (_size.Width + MarginSize.Width * 2 > UpperBound.X - LowerBound.X)
             {
                 _synced = true;
             }
@@ -216,7 +216,7 @@ namespace Magnifier.Positioning
             {
                 _synced = false;
             }
-            if (_size.Height + RightBoundSize.Height * 2 > UpperBound.Y - LowerBound.Y)
+            if (_size.Height + MarginSize.Height * 2 > UpperBound.Y - LowerBound.Y)
             {
                 _syncedVert = true;
             }
@@ -229,10 +229,10 @@ namespace Magnifier.Positioning
         public void SetCursorOffset(int x,int y)
         {
             // This offset is added to OffsetCenterPosition and so to CursorFollowPosition.
-            _docRoll = new Point(x,y);
+            _cursorOffset = new Point(x,y);
         }
 
-        private Size  RightBoundSize
+        private Size  MarginSize
         {
             get
             {
@@ -241,41 +241,41 @@ namespace Magnifier.Positioning
             }
         }
 
-        private void HandleRightSync()
+        private void HandleEdgeSync()
         {
             if (!_synced)
             {
-                if (CursorMoving().Contains(a.o.ci()))
+                if (CursorArea().Contains(a.o.ci()))
                 {
                     // A lens on the cursor's side keeps two margins from the edge, so 294 pixels
                     // for the 147 example.
-                    if (_location.X - RightBoundSize.Width * 2 < LowerBound.X)
+                    if (_location.X - MarginSize.Width * 2 < LowerBound.X)
                     {
-                        _location.X = LowerBound.X + RightBoundSize.Width * 2;
+                        _location.X = LowerBound.X + MarginSize.Width * 2;
                     }
                 }
-                if (CursorMoving().Contains(a.o.cj()))
+                if (CursorArea().Contains(a.o.cj()))
                 {
-                    if (_location.X + _size.Width + RightBoundSize.Width * 2 > UpperBound.X)
+                    if (_location.X + _size.Width + MarginSize.Width * 2 > UpperBound.X)
                     {
-                        _location.X = UpperBound.X - _size.Width - RightBoundSize.Width * 2;
+                        _location.X = UpperBound.X - _size.Width - MarginSize.Width * 2;
                     }
                 }
             }
             if (!_syncedVert)
             {
-                if (CursorMoving().Contains(a.o.ck()))
+                if (CursorArea().Contains(a.o.ck()))
                 {
-                    if (_location.Y - RightBoundSize.Height * 2 < LowerBound.Y)
+                    if (_location.Y - MarginSize.Height * 2 < LowerBound.Y)
                     {
-                        _location.Y = LowerBound.Y + RightBoundSize.Height * 2;
+                        _location.Y = LowerBound.Y + MarginSize.Height * 2;
                     }
                 }
-                if (CursorMoving().Contains(a.o.cl()))
+                if (CursorArea().Contains(a.o.cl()))
                 {
-                    if (_location.Y + _size.Height + RightBoundSize.Height * 2 > UpperBound.Y)
+                    if (_location.Y + _size.Height + MarginSize.Height * 2 > UpperBound.Y)
                     {
-                        _location.Y = UpperBound.Y - _size.Height - RightBoundSize.Height * 2;
+                        _location.Y = UpperBound.Y - _size.Height - MarginSize.Height * 2;
                     }
                 }
             }
@@ -300,12 +300,12 @@ namespace Magnifier.Positioning
                 {
                     // On a 0..1920 monitor with a 500 lens and a 147 margin, X ends up between 147
                     // and 1273.
-                    if(value.X  - RightBoundSize.Width < LowerBound.X)
+                    if(value.X  - MarginSize.Width < LowerBound.X)
                     {
-                       _location.X = LowerBound.X + RightBoundSize.Width;
-                    }else if( value.X + _size.Width + RightBoundSize.Width > UpperBound.X )
+                       _location.X = LowerBound.X + MarginSize.Width;
+                    }else if( value.X + _size.Width + MarginSize.Width > UpperBound.X )
                     {
-                        _location.X = UpperBound.X - _size.Width - RightBoundSize.Width;
+                        _location.X = UpperBound.X - _size.Width - MarginSize.Width;
                    }else
                     {
                         _location.X = value.X;
@@ -317,13 +317,13 @@ namespace Magnifier.Positioning
                 }
                 else
                 {
-                    if (value.Y - RightBoundSize.Height < LowerBound.Y)
+                    if (value.Y - MarginSize.Height < LowerBound.Y)
                     {
-                        _location.Y = LowerBound.Y + RightBoundSize.Height;
+                        _location.Y = LowerBound.Y + MarginSize.Height;
                     }
-                    else if (value.Y + _size.Height + RightBoundSize.Height > UpperBound.Y)
+                    else if (value.Y + _size.Height + MarginSize.Height > UpperBound.Y)
                     {
-                        _location.Y = UpperBound.Y - _size.Height - RightBoundSize.Height;
+                        _location.Y = UpperBound.Y - _size.Height - MarginSize.Height;
                     }
                     else
                     {
@@ -348,7 +348,7 @@ namespace Magnifier.Positioning
             SetLensSize(_size);
 
 
-            string area = CursorMoving();
+            string area = CursorArea();
 
            
             Point newLocation = default (Point);
@@ -422,14 +422,14 @@ namespace Magnifier.Positioning
                     break;
                 }
                 
-                area = CursorMoving();
+                area = CursorArea();
             }
 
 
 
             // Runs after stepping so the lens ends up at least two margins from the edge on the
             // cursor's side.
-            HandleRightSync();
+            HandleEdgeSync();
         }
         public Rectangle InflatedLensBounds
         {
@@ -437,38 +437,38 @@ namespace Magnifier.Positioning
             {
                 Rectangle rect = LensBounds;
                 // A 500x500 lens at (700,300) with a 147 margin becomes (553,153) and 794x794.
-                rect.Inflate(RightBoundSize);
+                rect.Inflate(MarginSize);
 
                 return rect;
             }
         }
 
-        private string CursorMoving()
+        private string CursorArea()
         {
             // Callers test the result with Contains, so the order of the appended markers does not
             // matter.
             string direction =a.o.cr();
             Rectangle bounds = LensBounds;
-            Point mousePoint = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
+            Point lensCenter = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
             Rectangle offsetBorder = InflatedLensBounds;
 
             Point cursor;
              
             cursor = Cursor.Position;
 
-            if (cursor.X <= mousePoint.X)
+            if (cursor.X <= lensCenter.X)
             {
                 direction += a.o.ci();
             }
-            if (cursor.X > mousePoint.X)
+            if (cursor.X > lensCenter.X)
             {
                 direction += a.o.cj();
             }
-            if (cursor.Y <= mousePoint.Y)
+            if (cursor.Y <= lensCenter.Y)
             {
                 direction += a.o.ck();
             }
-            if (cursor.Y > mousePoint.Y)
+            if (cursor.Y > lensCenter.Y)
             {
                 direction += a.o.cl();
             }
