@@ -230,7 +230,7 @@ namespace Tray
         /// <summary>
         /// Liest den aktuellen Bildschirm-Helligkeitswert und bindet ihn an den Track-Balken
         /// </summary>
-        private void bindBrightnessTrackBarFromConfig()
+        private void bindBrightnessTrackBarFromDevice()
         {
             int brightness = BrightnessService.GetCurrentBrightness();
             // This is the same lookup as FindLevelIndex, but against this form's own copy of the
@@ -265,7 +265,7 @@ namespace Tray
             this.brightnessTrackBar.Update();
             this.brightnessTrackBar.Refresh();
 
-            this.bindBrightnessTrackBarFromConfig();
+            this.bindBrightnessTrackBarFromDevice();
             // The timer starts before argument handling, so an argument-driven change also hides
             // after three ticks.
             this.timer1.Enabled = true;
@@ -327,7 +327,7 @@ namespace Tray
                     BrightnessService.SetBrightness(level);
                     // The device is re-read so the slider and sun match the level actually
                     // applied.
-                    this.bindBrightnessTrackBarFromConfig();
+                    this.bindBrightnessTrackBarFromDevice();
                 }
             }
         }
